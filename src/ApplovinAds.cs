@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ApplovinAds : MonoBehaviour
+{
+    public static bool isRewarded;
+}
