@@ -6,7 +6,7 @@ public class ApplovinListener : MonoBehaviour
 
     public void Update()
     {
-        totalCoins = PlayerPrefs.GetInt("TotalCoin", 0);
+        totalCoins = PlayerPrefs.GetInt("TotalCoins", 0);
     }
 
     private void onAppLovinEventReceived(string ev)
@@ -23,7 +23,7 @@ public class ApplovinListener : MonoBehaviour
         if (ApplovinAds.isRewarded == false)
         {
             totalCoins += 50;
-            PlayerPrefs.SetInt("TotalCoin", totalCoins);
+            PlayerPrefs.SetInt("TotalCoins", totalCoins);
             ApplovinAds.isRewarded = true;
         }
     }
