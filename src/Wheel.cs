@@ -343,7 +343,7 @@ public class Wheel : MonoBehaviour
 
     public void BackButton()
     {
-        SceneManager.LoadScene("MainScene");
+        SceneManager.LoadScene("Main");
     }
 
     public void DoubleReward()
