@@ -51,8 +51,8 @@ public static class Program
                     Find<TopBar>()?.BackButton();
                 break;
             case "flip":
-                var cards = Engine.objects.Select(o => o.GetComponent<Card>()).Where(c => c != null).ToList();
-                if (words.Length > 1 && int.TryParse(words[1], out var number) && number >= 1 && number <= cards.Count)
+                var cards = FindAll<Card>();
+                if (words.Length > 1 && int.TryParse(words[1], out var number) && number >= 1 && number <= cards.Length)
                     cards[number - 1].FlipCard();
                 break;
             case "again": cardManager?.PlayAgain(); break;
@@ -68,7 +68,9 @@ public static class Program
         return Screen();
     }
 
-    public static T Find<T>() where T : Component => Engine.objects.Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null);
+    public static T[] FindAll<T>() where T : Component => Engine.objects.Select(o => o.GetComponent<T>()).Where(c => c != null).ToArray();
+
+    public static T Find<T>() where T : Component => FindAll<T>().FirstOrDefault();
 
     public static string Screen() => string.Join(" | ", Engine.objects.Where(o => o.activeInHierarchy).Select(o =>
         o.name
