@@ -80,7 +80,7 @@ public class CardManager : MonoBehaviour
 	{
 		for (int i = 0; i < cardValues.Length; i++)
 		{
-			int randomIndex = UnityEngine.Random.Range(0, 9);
+			int randomIndex = UnityEngine.Random.Range(0, cardName.Length);
 			cardValues[i].text = cardName[randomIndex];
 			earnCoins += int.Parse(cardName[randomIndex]);
 		}
@@ -104,14 +104,14 @@ public class CardManager : MonoBehaviour
 		TimeSpan difference = newDate.Subtract(oldDate);
 		try
 		{
-			DateTime time = new DateTime(2012, 1, 17, timeForOneTurn - 1, 60 - difference.Minutes - 1, 60 - difference.Seconds - 1);
+			DateTime time = new DateTime(2012, 1, 17, timeForOneTurn - (int)difference.TotalHours - 1, 60 - difference.Minutes - 1, 60 - difference.Seconds - 1);
 			TimerText.text = string.Format("{0: HH : mm : ss}", time);
 		}
 		catch (ArgumentOutOfRangeException)
 		{
 		}
 
-		if (timeForOneTurn - difference.Hours < 1)
+		if (timeForOneTurn - (int)difference.TotalHours < 1)
 		{
 			Debug.Log("full Turns");
 			// Time To FullTurns

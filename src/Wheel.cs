@@ -310,14 +310,14 @@ public class Wheel : MonoBehaviour
         TimeSpan difference = newDate.Subtract(oldDate);
         try
         {
-            DateTime time = new DateTime(2012, 1, 17, timeForOneTurn - 1, 60 - difference.Minutes - 1, 60 - difference.Seconds - 1);
+            DateTime time = new DateTime(2012, 1, 17, timeForOneTurn - (int)difference.TotalHours - 1, 60 - difference.Minutes - 1, 60 - difference.Seconds - 1);
             TimerText.text = string.Format("{0: HH : mm : ss}", time);
         }
         catch (ArgumentOutOfRangeException)
         {
         }
 
-        if (timeForOneTurn - difference.Hours < 1)
+        if (timeForOneTurn - (int)difference.TotalHours < 1)
         {
             Debug.Log("New Reward!");
             // Time To FullTurns

@@ -85,7 +85,7 @@ public class GameTests
             PlayerPrefs.SetInt(turns, 0);
             PlayerPrefs.SetString(playDate, DateTime.Now.AddHours(-4.9) + string.Empty);
             var countdown = Open(scene);
-            Assert.Contains("Timer", countdown);
+            Assert.Contains("Timer \" 00 : 05 :", countdown);
             Assert.DoesNotContain(counter, countdown);
             Assert.Equal(0, PlayerPrefs.GetInt(turns, full));
             PlayerPrefs.SetString(playDate, DateTime.Now.AddHours(-5) + string.Empty);
@@ -95,6 +95,10 @@ public class GameTests
             Assert.DoesNotContain("Timer", screen);
             Assert.Contains(counter, screen);
             Assert.DoesNotContain("[", screen);
+            PlayerPrefs.SetInt(turns, 0);
+            PlayerPrefs.SetString(playDate, DateTime.Now.AddHours(-25) + string.Empty);
+            Open(scene);
+            Assert.Equal(full, PlayerPrefs.GetInt(turns, 0));
         }
     }
 
