@@ -27,7 +27,7 @@ public class Wheel : MonoBehaviour
     private float[] sectorsAngles;
     private float finalAngle;
     private bool isStarted;
-    private float currentLearpRotationTime;
+    private float currentLerpRotationTime;
     private float startAngle;
     public GameObject InternetPanel;
 
@@ -44,7 +44,7 @@ public class Wheel : MonoBehaviour
     public void TurnTheWheel()
     {
         sectorsAngles = new[] { 0f, 30f, 60f, 90f, 120f, 150f, 180f, 210f, 240f, 270f, 300f, 330f };
-        currentLearpRotationTime = 0f;
+        currentLerpRotationTime = 0f;
         int fullCircles = 5;
         float randomFinalAngle = sectorsAngles[UnityEngine.Random.Range(0, sectorsAngles.Length)];
 
@@ -91,19 +91,19 @@ public class Wheel : MonoBehaviour
             if (!isStarted)
                 return;
 
-            float maxLearpTime = 5f;
-            currentLearpRotationTime += Time.deltaTime;
+            float maxLerpTime = 5f;
+            currentLerpRotationTime += Time.deltaTime;
 
-            if (currentLearpRotationTime > maxLearpTime || wheel.transform.eulerAngles.z == finalAngle)
+            if (currentLerpRotationTime > maxLerpTime || wheel.transform.eulerAngles.z == finalAngle)
             {
-                currentLearpRotationTime = maxLearpTime;
+                currentLerpRotationTime = maxLerpTime;
                 isStarted = false;
                 startAngle = finalAngle % 360;
                 PlayerPrefs.SetInt("SpinTurns", numOfTurns -= 1);
                 GiveAwardByAngle();
             }
 
-            float t = currentLearpRotationTime / maxLearpTime;
+            float t = currentLerpRotationTime / maxLerpTime;
 
             t = t * t * t * (t * (6f * t - 15f) + 10f);
 
