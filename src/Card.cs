@@ -23,10 +23,10 @@ public class Card : MonoBehaviour
     {
         if (cardTurns > 0)
         {
-            int a = int.Parse(cardFront.transform.GetChild(1).GetComponent<Text>().text);
-            int b = PlayerPrefs.GetInt("TotalCoins", 0);
-            b = b + a;
-            PlayerPrefs.SetInt("TotalCoins", b);
+            int cardValue = int.Parse(cardFront.transform.GetChild(1).GetComponent<Text>().text);
+            int totalCoins = PlayerPrefs.GetInt("TotalCoins", 0);
+            totalCoins = totalCoins + cardValue;
+            PlayerPrefs.SetInt("TotalCoins", totalCoins);
             cardFront.SetActive(true);
             cardCounter++;
             if (cardCounter == 3)
